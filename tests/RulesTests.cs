@@ -31,31 +31,24 @@ public class RulesTests
 	[Fact]
 	public void MutingSilencesEffectsOrMusicAndAPlayingEffectGoesOn()
 	{
-		Host.Reset();
-		Host.scenes = new (string, System.Action)[] { ("Start", () => {
-			SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
-			sound.musicClips = new[] { new AudioClip { length = 60 } };
-			sound.soundClips = new[] { new AudioClip { length = 1 }, new AudioClip { length = 1 } };
-		}) };
-		Application.LoadLevel(0);
-		Host.Frame(1 / 60f);
-		AudioSource[] sources = SoundManager.Instance().gameObject.GetComponents<AudioSource>();
+		Start.Boot();
+		AudioSource[] sources = Start.Sounds();
 
 		Game.MuteSound(true);
-		Assert.Equal((false, true, true), (sources[0].mute, sources[1].mute, sources[2].mute));
+		Assert.Equal((false, true, true), (sources[0].mute, sources[1].mute, sources[5].mute));
 		Assert.False(Game.onSound);
 		Game.MuteMusic(true);
 		Game.MuteSound(false);
-		Assert.Equal((true, false, false), (sources[0].mute, sources[1].mute, sources[2].mute));
+		Assert.Equal((true, false, false), (sources[0].mute, sources[1].mute, sources[5].mute));
 		Assert.Equal(0, PlayerPrefs.GetInt("onMusic", 1));
 
-		SoundManager.PlaySound(1);
-		Host.Frame(0.5f);
-		SoundManager.PlaySound(1);
-		Assert.Equal(1, sources[2].plays);
-		Host.Frame(0.6f);
-		SoundManager.PlaySound(1);
-		Assert.Equal(2, sources[2].plays);
+		SoundManager.PlaySound(2);
+		Host.Frame(0.4f);
+		SoundManager.PlaySound(2);
+		Assert.Equal(1, sources[3].plays);
+		Host.Frame(0.2f);
+		SoundManager.PlaySound(2);
+		Assert.Equal(2, sources[3].plays);
 	}
 
 	[Fact]

@@ -123,6 +123,19 @@ public class PlayerControl : MonoBehaviour {
 		}
 	}
 
+	// An obstacle's touch ends the run: in a stage through its GamePlayManager, in the tutorial
+	// (which has none) by the status that TutorialManager waits for.
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		if (other.tag != "Obstacle" || Game.status != Game.Status.play)
+			return;
+
+		if (GamePlayManager.instance != null)
+			GamePlayManager.instance.FireGameOver ();
+		else
+			Game.status = Game.Status.game_over;
+	}
+
 	void Flip ()
 	{
 		facingRight = !facingRight;

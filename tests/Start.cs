@@ -20,6 +20,31 @@ static class Start
 			Program.Run(command);
 	}
 
+	/// <summary>Opens a stage at that level and lets its ready second pass.</summary>
+	public static GamePlayManager Stage(int level, bool clear = true)
+	{
+		Do("tap OnPlay");
+		Game.curLevel = level;
+		if (clear)
+			Clear();
+		Do("wait 1.1");
+		return GamePlayManager.instance;
+	}
+
+	/// <summary>Keeps the obstacles from reaching the player, for the runs that must not end by chance.</summary>
+	public static void Clear()
+	{
+		PlayerControl.instance.GetComponent<BoxCollider2D>().enabled = false;
+	}
+
+	/// <summary>Moves those obstacles onto the player and runs one frame.</summary>
+	public static void Hit(params string[] obstacles)
+	{
+		foreach (string obstacle in obstacles)
+			Find<Transform>(obstacle).position = PlayerControl.instance.transform.position;
+		Do("wait 0.02");
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);

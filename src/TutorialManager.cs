@@ -213,6 +213,8 @@ public class TutorialManager : MonoBehaviour
 	
 	public void OnFinish()
 	{
+		// Leaving the tutorial ends its steps, so no step check lets input through in a stage.
+		Game.tutorial_mode = Game.TutorialMode.none;
 		Application.LoadLevel("Start");
 	}
 	

@@ -34,26 +34,27 @@ public class StageTests
 	}
 
 	[Fact]
-	public void WinsAtZeroSavesTheBestAndStartsNoNewRun()
+	public void WinsAtZeroSavesTheBestAndNoObstacleStartsANewRun()
 	{
 		Start.Boot();
-		GamePlayManager stage = Start.Stage(2);
+		GamePlayManager stage = Start.Stage(4);
 		Start.Do("wait 30");
 		Assert.Equal((Game.Status.game_win, true, true), (Game.status, stage.WinPanel.activeSelf, AdManager.Instance.bannerShown));
-		Assert.Equal(("2 Level Passed !!!", "Your Best : 2", 2), (stage.passLevelText.text, stage.bestpassText.text, PlayerPrefs.GetInt("bestScore", 0)));
+		Assert.Equal(("4 Level Passed !!!", "Your Best : 4", 4), (stage.passLevelText.text, stage.bestpassText.text, PlayerPrefs.GetInt("bestScore", 0)));
+		string[] obstacles = { "Knife", "Nail", "Star", "Saw" };
 		Start.Do("wait 2");
-		float y = Start.Find<Transform>("Knife").position.y;
+		Vector3[] places = obstacles.Select(o => Start.Find<Transform>(o).position).ToArray();
 		Start.Do("wait 5.5");
-		Assert.Equal(y, Start.Find<Transform>("Knife").position.y);
+		Assert.Equal(places, obstacles.Select(o => Start.Find<Transform>(o).position));
 	}
 
 	[Fact]
 	public void NextLevelShowsTheNextAndLevelTenCompletes()
 	{
 		Start.Boot();
-		Start.Stage(4);
+		Start.Stage(5);
 		Start.Do("wait 30", "tap NextLevel", "wait 1.1");
-		Assert.Equal((5, 5, "5 LEVEL"), (Game.curLevel, PlayerPrefs.GetInt("curLevel", 0), GamePlayManager.instance.curLevelText.text));
+		Assert.Equal((6, 6, "6 LEVEL"), (Game.curLevel, PlayerPrefs.GetInt("curLevel", 0), GamePlayManager.instance.curLevelText.text));
 		GamePlayManager stage = Start.Stage(10);
 		Start.Do("wait 30");
 		Assert.Equal(("CONGRATURATIONS", "BEST LEVEL 10", "YOUR LEVEL : 10"), (stage.gameOverTitile.text, stage.gameOverBestLevelText.text, stage.gameOverLevelText.text));

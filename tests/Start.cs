@@ -5,12 +5,12 @@ using Object = UnityEngine.Object;
 /// <summary>Runs the game as the start does, from a first launch with nothing saved.</summary>
 static class Start
 {
-	public static void Boot()
+	public static void Boot(int width = 1920, int height = 1080)
 	{
 		PlayerPrefs.DeleteAll();
 		Game.status = Game.Status.ready;
 		Game.tutorial_mode = Game.TutorialMode.none;
-		Scenes.Boot(1920, 1080);
+		Scenes.Boot(width, height);
 		Do("touch none", "key none");
 	}
 
@@ -43,6 +43,13 @@ static class Start
 		foreach (string obstacle in obstacles)
 			Find<Transform>(obstacle).position = PlayerControl.instance.transform.position;
 		Do("wait 0.02");
+	}
+
+	/// <summary>Runs frames until the condition holds, ten seconds at most.</summary>
+	public static void Until(System.Func<bool> condition)
+	{
+		for (int i = 0; i < 600 && !condition(); i++)
+			Do("wait 0.02");
 	}
 
 	public static T Find<T>(string name) where T : Component

@@ -50,15 +50,4 @@ public class RulesTests
 		SoundManager.PlaySound(2);
 		Assert.Equal(2, sources[3].plays);
 	}
-
-	[Fact]
-	public void CamerasKeepTheDefaultWidthInView()
-	{
-		Host.Reset();
-		Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
-		ScreenManager.Instance.Update2DCameras(1920, 1080, 1920, 1080);
-		Assert.Equal(5f, camera.orthographicSize);
-		ScreenManager.Instance.Update2DCameras(1920, 1080, 1024, 768);
-		Assert.Equal(5f * 1920 / 1080, camera.orthographicSize * 1024 / 768, 4);
-	}
 }

@@ -158,7 +158,7 @@ public class CameraAnchor : MonoBehaviour
 		{
 			float hT = topMarginPixel / ScreenManager.Instance.DefaultHeight * ScreenManager.Instance.DefaultSize * 2.0f;
 			float hB = bottomMarginPixel / ScreenManager.Instance.DefaultHeight * ScreenManager.Instance.DefaultSize * 2.0f;
-			float fH = (float)pixelHeight / (float)ScreenManager.Instance.DefaultHeight * ScreenManager.Instance.DefaultSize * 2.0f;
+			float fH = (float)pixelHeight / ScreenManager.Instance.DefaultHeight * ScreenManager.Instance.DefaultSize * 2.0f;
 			float rH = h - hB - hT;
 			if (stretchType == StretchType.fix) 
 			{

@@ -91,7 +91,7 @@ public class GamePlayManager : MonoBehaviour {
 		ScreenManager.Instance.Update2DCameras(ScreenManager.Instance.DefaultWidth, ScreenManager.Instance.DefaultHeight, Screen.width, Screen.height);
 
 		float height = Camera.main.orthographicSize;
-		float width = height * ((float)Screen.width / (float)Screen.height);
+		float width = height * ((float)Screen.width / Screen.height);
 		
 		Game.screenLeft = -width;
 		Game.screenRight = width;

@@ -203,7 +203,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		ScreenManager.Instance.Update2DCameras(ScreenManager.Instance.DefaultWidth, ScreenManager.Instance.DefaultHeight, Screen.width, Screen.height);
 		var height = Camera.main.orthographicSize;
-        var width = height * ((float)Screen.width / (float)Screen.height);
+        var width = height * ((float)Screen.width / Screen.height);
         Game.screenLeft = -width;
         Game.screenRight = width;
         Game.screenTop = height;

@@ -95,8 +95,6 @@ public class CameraAnchor : MonoBehaviour
 	public void UpdatePosition()
 	{
 		float ratio = (float)Screen.width / Screen.height;
-		float fWidth = ScreenManager.Instance.DefaultWidth;
-        float fHeight = ScreenManager.Instance.DefaultHeight;
 
         mRect.yMin = -camera.orthographicSize;
         mRect.xMin = -camera.orthographicSize * ratio;

@@ -41,11 +41,9 @@ public class KnifeObstacle : MonoBehaviour {
 		while(Game.status != Game.Status.game_win && Game.status != Game.Status.game_over) {
 			yield return null;
 			
-			float temp_x = Random.Range(Game.screenLeft + 0.5f, Game.screenRight - 0.5f);
-			
 			Vector3 pos = this.transform.localPosition;
 			
-			pos.x = temp_x;
+			pos.x = Random.Range(Game.screenLeft + 0.5f, Game.screenRight - 0.5f);
 			pos.y = Game.screenTop + 2.0f;
 			
 			this.transform.localPosition = pos;

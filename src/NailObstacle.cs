@@ -40,11 +40,9 @@ public class NailObstacle : MonoBehaviour {
 			// one more cycle.
 			yield return null;
 			
-			float temp_x = Random.Range(Game.screenLeft + 0.5f, Game.screenRight - 0.5f);
-
 			Vector3 pos = this.transform.localPosition;
 			
-			pos.x = temp_x;
+			pos.x = Random.Range(Game.screenLeft + 0.5f, Game.screenRight - 0.5f);
 			pos.y = Game.screenBottom;
 			
 			this.transform.localPosition = pos;

@@ -40,9 +40,8 @@ public class StarObstacle : MonoBehaviour {
         while (Game.status != Game.Status.game_win && Game.status != Game.Status.game_over)
         {
             yield return null;
-            float temp_y = Random.Range(Game.screenBottom + 0.5f, Game.screenTop - 0.5f);
             Vector3 pos = this.transform.localPosition;
-            pos.y = temp_y;
+            pos.y = Random.Range(Game.screenBottom + 0.5f, Game.screenTop - 0.5f);
             if (direction >= 0)
             {
                 pos.x = Game.screenLeft - 2;
@@ -63,8 +62,6 @@ public class StarObstacle : MonoBehaviour {
     IEnumerator StartMoveObstacle()
     {
         Vector3 pos = this.transform.localPosition;
-        float start = 0f;
-        float end = 0f;
         SoundManager.PlaySound(2);
         if (direction >= 0)
         {

@@ -129,8 +129,7 @@ public class TouchManager : MonoBehaviour
 	
 	public static float GetAxis( string type )
 	{
-		float value = 0.0f;
-		value = Input.GetAxis(type);
+		float value = Input.GetAxis(type);
 		if( value == 0f )
 		{
 			value = axisValue;
@@ -140,8 +139,7 @@ public class TouchManager : MonoBehaviour
 
 	public static bool GetJump()
 	{
-		bool value = false;
-		value = Input.GetButtonDown("Jump");
+		bool value = Input.GetButtonDown("Jump");
 		if( value == false )
 		{
 			value = isJumped;

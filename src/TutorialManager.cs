@@ -168,12 +168,12 @@ public class TutorialManager : MonoBehaviour
 		{
 			if (Game.status == Game.Status.ready)
 			{
-				Game.playTime = 30;
+				Game.playTime = Game.SurviveTime;
 				levelObject.SetActive(true);
 				Game.status = Game.Status.play;
 			}else if (Game.status == Game.Status.game_over)
 			{
-				Game.playTime = 30;
+				Game.playTime = Game.SurviveTime;
 				flashAnim.enabled = false;
 				levelObject.SetActive(false);
 				yield return new WaitForSeconds(1.0f);

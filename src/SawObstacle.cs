@@ -15,7 +15,7 @@ public class SawObstacle : MonoBehaviour {
 	
 	public GameObject sawObject;
 	public float delayTime;
-	public SawObstacle.StartPos startPos = SawObstacle.StartPos.top;
+	public StartPos startPos = StartPos.top;
 	/// <summary>
 	/// Fraction of the half-width or half-height along the start edge, -1 to 1 (0 is the centre).
 	/// </summary>
@@ -27,7 +27,7 @@ public class SawObstacle : MonoBehaviour {
 	public int direction = 1;
 	public float speed = 0.1f;
 
-	private SawObstacle.StartPos curPos = SawObstacle.StartPos.top;
+	private StartPos curPos = StartPos.top;
 	
 	// Use this for initialization
 	void Start () {
@@ -69,19 +69,19 @@ public class SawObstacle : MonoBehaviour {
 	public void SetStartPosition() {
 		Vector3 pos = this.gameObject.transform.localPosition;
 		
-		if(startPos == SawObstacle.StartPos.left) {
+		if(startPos == StartPos.left) {
 			pos.x = Game.screenLeft;
 			pos.y = relationPos * Game.screenTop;
 		}
-		else if(startPos == SawObstacle.StartPos.top) {
+		else if(startPos == StartPos.top) {
 			pos.y = Game.screenTop;
 			pos.x = relationPos * Game.screenRight;
 		}
-		else if(startPos == SawObstacle.StartPos.right) {
+		else if(startPos == StartPos.right) {
 			pos.x = Game.screenRight;
 			pos.y = relationPos * Game.screenTop;
 		}
-		else if(startPos == SawObstacle.StartPos.bottom) {
+		else if(startPos == StartPos.bottom) {
 			pos.y = Game.screenBottom;
 			pos.x = relationPos * Game.screenRight;
 		}
@@ -96,16 +96,16 @@ public class SawObstacle : MonoBehaviour {
 		
 		Vector3 pos = this.transform.localPosition;
 		
-		if(curPos == SawObstacle.StartPos.left) {
+		if(curPos == StartPos.left) {
 			
 			// 위쪽으로 이동 시
 			if(pos.y + (direction * speed * Time.deltaTime) >= Game.screenTop) {
-				curPos = SawObstacle.StartPos.top;
+				curPos = StartPos.top;
 				pos.y = Game.screenTop;
 			}
 			// 아래쪽으로 이동 시
 			else if(pos.y + (direction * speed * Time.deltaTime) <= Game.screenBottom) {
-				curPos = SawObstacle.StartPos.bottom;
+				curPos = StartPos.bottom;
 				pos.y = Game.screenBottom;
 			}
 			else {
@@ -113,42 +113,42 @@ public class SawObstacle : MonoBehaviour {
 			}
 			
 		}
-		else if(curPos == SawObstacle.StartPos.right) {
+		else if(curPos == StartPos.right) {
 			
 			if(pos.y - (direction * speed * Time.deltaTime) >= Game.screenTop) {
-				curPos = SawObstacle.StartPos.top;
+				curPos = StartPos.top;
 				pos.y = Game.screenTop;
 			}
 			else if(pos.y - (direction * speed * Time.deltaTime) <= Game.screenBottom) {
-				curPos = SawObstacle.StartPos.bottom;
+				curPos = StartPos.bottom;
 				pos.y = Game.screenBottom;
 			}
 			else {
 				pos.y = pos.y - (direction * speed * Time.deltaTime);
 			}
 		}
-		else if(curPos == SawObstacle.StartPos.top) {
+		else if(curPos == StartPos.top) {
 			
 			if(pos.x + (direction * speed * Time.deltaTime) >= Game.screenRight) {
-				curPos = SawObstacle.StartPos.right;
+				curPos = StartPos.right;
 				pos.x = Game.screenRight;
 			}
 			else if(pos.x + (direction * speed * Time.deltaTime) <= Game.screenLeft) {
-				curPos = SawObstacle.StartPos.left;
+				curPos = StartPos.left;
 				pos.x = Game.screenLeft;
 			}
 			else {
 				pos.x = pos.x + (direction * speed * Time.deltaTime);
 			}
 		}
-		else if(curPos == SawObstacle.StartPos.bottom) {
+		else if(curPos == StartPos.bottom) {
 			
 			if(pos.x - (direction * speed * Time.deltaTime) >= Game.screenRight) {
-				curPos = SawObstacle.StartPos.right;
+				curPos = StartPos.right;
 				pos.x = Game.screenRight;
 			}
 			else if(pos.x - (direction * speed * Time.deltaTime) <= Game.screenLeft) {
-				curPos = SawObstacle.StartPos.left;
+				curPos = StartPos.left;
 				pos.x = Game.screenLeft;
 			}
 			else {
